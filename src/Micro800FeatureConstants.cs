@@ -35,6 +35,31 @@ namespace TELVEVIO.CCW.Micro800Validator
         public static readonly Guid RealTimeClockFeatureGuid = new Guid("b1b11111-370d-11df-bda3-005056c00005");
 
         /// <summary>
+        /// The DNP3 feature identifier
+        /// </summary>
+        public static readonly Guid DNP3FeatureGuid = new Guid("b1b11111-370d-11df-bda3-005056c00006");
+
+        /// <summary>
+        /// The DNP3 data set feature identifier
+        /// </summary>
+        public static readonly Guid DNP3DataSetFeatureGuid = new Guid("b1b11111-370d-11df-bda3-005056c00007");
+
+        /// <summary>
+        /// The DNP3 object map feature identifier
+        /// </summary>
+        public static readonly Guid DNP3MappingFeatureGuid = new Guid("b1b11111-370d-11df-bda3-005056c00008");
+
+        /// <summary>
+        /// The DNP3 CA key feature identifier
+        /// </summary>
+        public static readonly Guid DNP3CAKeyFeatureGuid = new Guid("b1b11111-370d-11df-bda3-005056c00009");
+
+        /// <summary>
+        /// The DNP3 update key feature identifier
+        /// </summary>
+        public static readonly Guid DNP3UpdateKeyFeatureGuid = new Guid("b1b11111-370d-11df-bda3-005056c0000a");
+
+        /// <summary>
         /// The General feature identifier
         /// This guid is used to handle Micro800 type validations not feature based, such as target type
         /// </summary>

@@ -23,10 +23,10 @@ namespace TELVEVIO.CCW.Micro800Validator.Interface.DNP3
         string ValidateMappingPointIndex(DNP3PointTypeEnum pointType, ushort pointIndex);
 
         /// <summary>
-        /// dataTypeCode defaults to Unspecified, so callers may leave it out when the variable kind
+        /// dataTypeCode defaults to None, so callers may leave it out when the variable kind
         /// does not need a data type.
         /// </summary>
-        string ValidateVariable(string variableName, DescriptorVariableType variableType, DataTypeCodeEnum dataTypeCode = DataTypeCodeEnum.Unspecified);
+        string ValidateVariable(string variableName, DescriptorVariableType variableType, DataTypeCodeEnum dataTypeCode = DataTypeCodeEnum.None);
 
         string ValidateEventClass(IDataSetDescriptorItem item);
     }

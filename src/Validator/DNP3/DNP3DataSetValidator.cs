@@ -7,9 +7,9 @@ using TELVEVIO.CCW.CCWShellUtilities;
 using ISaGRAF.Acf;
 using ISaGRAF.Acf.Control;
 using ISaGRAF.ISaGRAF5.Control;
-using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel.DNP3;
-using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
-using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata.DNP3;
+using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel.DNP3;
+using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
+using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata.DNP3;
 
 namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
 {
@@ -343,19 +343,19 @@ namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
                 case DescriptorVariableType.PointAddress:
                     return ValidatePointAddressVariableDataType(acfVariable, dataTypeCode);
                 case DescriptorVariableType.Event:
-                    if (acfVariable.DataType.StandardDataType != AcfStandardDataType.Boolean)
+                    if (acfVariable.DataType.StandardDataType != AcfStandardDataType.Bool)
                     {
                         return ValidationRes.DNP3DataSetDescriptorEventVariableDataTypeMessage;
                     }
                     break;
                 case DescriptorVariableType.TEWBVariable:
-                    if (acfVariable.DataType.StandardDataType != AcfStandardDataType.Boolean)
+                    if (acfVariable.DataType.StandardDataType != AcfStandardDataType.Bool)
                     {
                         return ValidationRes.DNP3DataSetDescriptorTEDataTypeMessage;
                     }
                     break;
                 case DescriptorVariableType.DCE:
-                    if (acfVariable.DataType.StandardDataType != AcfStandardDataType.Boolean)
+                    if (acfVariable.DataType.StandardDataType != AcfStandardDataType.Bool)
                     {
                         return ValidationRes.DNP3DataSetDescriptorDCEDataTypeMessage;
                     }

@@ -11,7 +11,7 @@ namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
         /// <param name="symmetricKeyString"></param>
         /// <param name="updateKeyChangeMethod"></param>
         /// <returns>Returns the Validation message if not valid and returns null if the Key is valid</returns>
-        string ValidateSymmetricKeyString(string symmetricKeyString, FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata.DNP3.UpdateKeyChangeMethodEnum updateKeyChangeMethod);
+        string ValidateSymmetricKeyString(string symmetricKeyString, TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata.DNP3.UpdateKeyChangeMethodEnum updateKeyChangeMethod);
         /// <summary>
         /// Takes the key as raw bytes, whereas symmetric keys are checked as strings.
         /// </summary>

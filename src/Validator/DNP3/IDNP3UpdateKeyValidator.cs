@@ -1,5 +1,5 @@
 using System;
-using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata.DNP3;
+using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata.DNP3;
 using System.Collections.Generic;
 
 namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
