@@ -1,5 +1,6 @@
 using TELVEVIO.CCW.Micro800Validator.Factory;
 using TELVEVIO.CCW.Micro800Validator.Interface.Motion;
+using TELVEVIO.CCW.Micro800Validator.Validator.Memory;
 using Xunit;
 
 namespace TELVEVIO.CCW.Micro800Validator.Tests
@@ -18,6 +19,38 @@ namespace TELVEVIO.CCW.Micro800Validator.Tests
             Assert.True(validator.ValidateAxisNameLength("Axis_1"));
             Assert.True(validator.ValidateAxisNamingRule("Axis_1"));
             Assert.False(validator.ValidateAxisNamingRule("Axis 1"));
+        }
+
+        [Fact]
+        public void FactoryGivesNullForOtherIds()
+        {
+            Assert.Null(new Micro800ValidatorFactory().GetValidatorById(Micro800FeatureConstants.MemoryFeatureGuid));
+        }
+
+        [Fact]
+        public void MemoryValidatorHasMemoryFeatureId()
+        {
+            Assert.Equal(Micro800FeatureConstants.MemoryFeatureGuid, new MemoryValidator().FeatureValidatorId);
+        }
+
+        [Theory]
+        [InlineData(40, true)]
+        [InlineData(41, false)]
+        [InlineData(0, false)]
+        public void AxisNameLengthIsAtMost40(int length, bool valid)
+        {
+            Assert.Equal(valid, GetMotionValidator().ValidateAxisNameLength(new string('a', length)));
+        }
+
+        [Theory]
+        [InlineData("Axis_", false)]
+        [InlineData("A__x", false)]
+        [InlineData("1Axis", false)]
+        [InlineData("", false)]
+        [InlineData("_", true)]
+        public void AxisNamingRule(string axisName, bool valid)
+        {
+            Assert.Equal(valid, GetMotionValidator().ValidateAxisNamingRule(axisName));
         }
     }
 }
