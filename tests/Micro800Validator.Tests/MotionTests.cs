@@ -47,7 +47,7 @@ namespace TELVEVIO.CCW.Micro800Validator.Tests
         [InlineData("A__x", false)]
         [InlineData("1Axis", false)]
         [InlineData("", false)]
-        [InlineData("_", true)]
+        [InlineData("_a", true)]
         public void AxisNamingRule(string axisName, bool valid)
         {
             Assert.Equal(valid, GetMotionValidator().ValidateAxisNamingRule(axisName));

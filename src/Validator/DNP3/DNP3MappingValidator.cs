@@ -156,6 +156,7 @@ namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
                     break;
                 case AcfStandardDataType.UDInt:
                 case AcfStandardDataType.TimeOfDay:
+                case AcfStandardDataType.Time:
                     uint uintValue;
                     if (uint.TryParse(staticValue, out uintValue))
                     {
@@ -163,7 +164,6 @@ namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
                     }
                     break;
                 case AcfStandardDataType.UInt:
-                case AcfStandardDataType.Time:
                     ushort ushortValue;
                     if (ushort.TryParse(staticValue, out ushortValue))
                     {

@@ -15,16 +15,15 @@ namespace TELVEVIO.CCW.Micro800Validator.Validator.Motion
         /// </summary>
         private const int MaximumAxisNameLength = 40;
         /// <summary>
-        /// Matches any name of two or more characters whose last character is an underscore, so a
-        /// lone "_" is not caught by this rule.
+        /// Matches any name whose last character is an underscore, a lone "_" included.
         /// </summary>
-        private const string RegExpAxisNamingRule1 = @"^.+[_]$";
+        private const string RegExpAxisNamingRule1 = @"^.*[_]$";
         /// <summary>
         /// With IgnoreCase, [a-z] also admits upper-case letters; CultureInvariant keeps that
         /// mapping independent of the current culture. The star allows a one-character name such as
-        /// "_".
+        /// "a". \z, unlike $, does not match before a trailing newline.
         /// </summary>
-        private const string RegExpAxisNamingRule2 = @"^[a-z_]([a-z_]|[0-9])*$";
+        private const string RegExpAxisNamingRule2 = @"^[a-z_]([a-z_]|[0-9])*\z";
 
         /// <summary>
         /// Gets the feature validator identifier.
