@@ -24,10 +24,10 @@ namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
         private const ushort BinaryOutputGroupId = 10;
         private const ushort AnalogOutputGroupId = 40;
         /// <summary>
-        /// A double-bit point takes two units of the data type's length, so such a list holds half
-        /// as many points.
+        /// A double-bit point takes two bits of the data type's bit length, so such a list holds
+        /// half as many points.
         /// </summary>
-        private const ushort BytesPerDoubleBitPoint = 2;
+        private const ushort BitsPerDoubleBitPoint = 2;
 
         public Guid FeatureValidatorId
         {
@@ -56,7 +56,7 @@ namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
                 {
                     // Integer division rounds down, so an odd length of 15 gives 7 double-bit
                     // points.
-                    pointMaxLength = (ushort)(dataTypeMaxLength / BytesPerDoubleBitPoint);
+                    pointMaxLength = (ushort)(dataTypeMaxLength / BitsPerDoubleBitPoint);
                 }
                 else
                 {
