@@ -100,15 +100,15 @@ namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
             {
                 // The name may point to an array element or a member, so the lookup resolves below
                 // the top-level variable.
-                IAcfVariable accVariable = Micro800Utility.GetMemberLevelAcfVariable(variableName);
-                if (null == accVariable || accVariable.Status == AcfElementStatus.RemovedFromModel)
+                IAcfVariable acfVariable = Micro800Utility.GetMemberLevelAcfVariable(variableName);
+                if (null == acfVariable || acfVariable.Status == AcfElementStatus.RemovedFromModel)
                 {
                     return string.Format(Micro800Res.DNP3VariableNotExistMessage, variableName);
                 }
 
                 // A read-only variable may not feed an output group, since the controller has to
                 // write a value into it.
-                if (variableType == MappingVariableType.MappedPoint && accVariable.AccessRights == AcfReadWriteAccess.Read)
+                if (variableType == MappingVariableType.MappedPoint && acfVariable.AccessRights == AcfReadWriteAccess.Read)
                 {
                     if (mappingItem.GroupId == BinaryOutputGroupId ||
                         mappingItem.GroupId == AnalogOutputGroupId)
@@ -119,10 +119,10 @@ namespace TELVEVIO.CCW.Micro800Validator.Validator.DNP3
 
                 // The parent checks run only after the data type check passes, so the user sees
                 // only the first error.
-                var typeValidateResult = ValidateVariableDataType(mappingItem, variableType, accVariable.DataType);
+                var typeValidateResult = ValidateVariableDataType(mappingItem, variableType, acfVariable.DataType);
                 if (string.IsNullOrEmpty(typeValidateResult))
                 {
-                    typeValidateResult = ValidateVariableParent(variableName, accVariable);
+                    typeValidateResult = ValidateVariableParent(variableName, acfVariable);
                 }
 
                 return typeValidateResult;
